@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public sealed class GameScene : MonoBehaviour
+{
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+}

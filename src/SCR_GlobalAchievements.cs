@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SCR_GlobalAchievements : MonoBehaviour 
+{
+	public Achievement[] globalAchievements;
+}

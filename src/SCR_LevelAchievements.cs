@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SCR_LevelAchievements : MonoBehaviour 
+{
+	public Achievement[] levelAchievements;
+}
