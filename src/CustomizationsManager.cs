@@ -9,7 +9,6 @@ public sealed class CustomizationsManager : Singleton<CustomizationsManager>
 
     void Awake()
     {
-        CreateNewCustomizationsFile();
         storeManager = Singleton<StoreManager>.Instance;
         customizations["HAT_Glasses"] = new Customization("HAT_Glasses", CustomizationType.Hat, 0, 1f);
 
@@ -29,10 +28,8 @@ public sealed class CustomizationsManager : Singleton<CustomizationsManager>
         {
             CreateNewCustomizationsFile();
         }
-        else
-        {
-            LoadCustomizationsFile();
-        }
+
+        LoadCustomizationsFile();
     }
 
     private void CreateNewCustomizationsFile()

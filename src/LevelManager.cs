@@ -262,7 +262,7 @@ public sealed class LevelManager : Singleton<LevelManager>
             PlayerPrefs.SetFloat("Stage" + _currentStage + "Level" + _currentLevel +
                                         "_DistanceTraveled", _currentLevelInfo.DistanceTravelled);
         }
-        if (_currentLevelInfo.Time + _timeOffset < _highScoreLevelInfo.Time) {
+        if (!_highScoreLevelInfo.IsCompleted || _currentLevelInfo.Time + _timeOffset < _highScoreLevelInfo.Time) {
 
             PlayerPrefs.SetFloat("Stage" + _currentStage + "Level" + _currentLevel +
                                         "_Time", _currentLevelInfo.Time + _timeOffset);
@@ -320,12 +320,7 @@ public sealed class LevelManager : Singleton<LevelManager>
     }
 
     public void SetTime(float time) {
-        _currentLevelInfo = new LevelInfo {
-            CoinsCollected = _currentLevelInfo.CoinsCollected,
-            PetalsCollected = _currentLevelInfo.PetalsCollected,
-            DistanceTravelled = _currentLevelInfo.DistanceTravelled,
-            Time = time
-        };
+        _currentLevelInfo.Time = time;
     }
 
     public bool NextLevel() {

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Only stores a prefab reference. ExecuteInEditMode lets the component also live in the editor,
 /// though it has no methods.

@@ -132,7 +132,7 @@ public class SCR_MainMenuCamera : MonoBehaviour
 			activeUIPlatforms[i] = new GameObject[stageHolders[i].transform.childCount];
 
 			//Iterate each level per stage
-			for(int j = 0; j < stageHolders[i].transform.childCount; j ++)
+			for(int j = 0; j < levelSelectUIPlatforms[i].Length; j ++)
 			{
 				//Instatiate level platform into list
 				levelSelectUIPlatforms[i][j] = stageHolders[i].transform.FindChild("UIPlatform_S"+(i+1).ToString("00")+"_L"+(j+1).ToString("00")).gameObject.GetComponent<UIListItemContainer>().gameObject;
@@ -565,9 +565,9 @@ public class SCR_MainMenuCamera : MonoBehaviour
 
 	void GoToEndless()
 	{
-		// Endless mode is loaded as stage 0, level 0.
+		// Endless mode is loaded as stage 0, level 0, with the endless bests to beat.
 		SCR_Loading.SceneName = "SCN_Level_InfiniteRunner";
-		Singleton<LevelManager>.Instance.LoadNewLevel(0, 0);
+		Singleton<LevelManager>.Instance.LoadInfiniteRunner();
 		Application.LoadLevel("SCN_Loading");
 	}
 

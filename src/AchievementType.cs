@@ -1,0 +1,7 @@
+public enum AchievementType
+{
+	Distance,
+	CollectCoins,
+	CollectRoses,
+	SmashObjects
+}

@@ -1,0 +1,19 @@
+public enum AnimationType
+{
+	Idle,
+	Run,
+	FastRun,
+	Jump,
+	Dash,
+	Roll,
+	Fly,
+	FlyLoop,
+	Entrance,
+	StageStart,
+	Sit,
+	KnockedOut,
+	Launch,
+	Tantrum,
+	Flex,
+	Party
+}

@@ -1,0 +1,7 @@
+public enum BoostType
+{
+	Nothing,
+	CoinMagnet,
+	CoinMultiplier,
+	MysteryBox
+}

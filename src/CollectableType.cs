@@ -1,0 +1,5 @@
+public enum CollectableType
+{
+	Coin,
+	RosePedal
+}

@@ -1,0 +1,5 @@
+public enum CustomizationType
+{
+	Hat,
+	Dash
+}

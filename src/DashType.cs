@@ -1,0 +1,6 @@
+public enum DashType
+{
+	Default,
+	Roll,
+	Superman
+}

@@ -1,0 +1,6 @@
+public enum DeathType
+{
+	FellDown,
+	KilledByEnemy,
+	SmackedIntoObject
+}

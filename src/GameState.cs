@@ -1,0 +1,8 @@
+public enum GameState
+{
+	Loading,
+	Intro,
+	Playing,
+	Paused,
+	End
+}

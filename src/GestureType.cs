@@ -1,0 +1,5 @@
+public enum GestureType
+{
+	Tap,
+	Line
+}
