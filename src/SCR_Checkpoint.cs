@@ -17,6 +17,7 @@ public sealed class SCR_Checkpoint : SCR_InteractableObject {
 
     public override void Restart()
     {
+        isTriggered = false;
         base.Restart();
     }
 	

@@ -99,8 +99,15 @@ public class UIPanelBase : MonoBehaviour
 		tempDelegates += del;
 	}
 
+	// A panel brought in by itself still becomes its manager's current panel.
 	public virtual void BringIn()
 	{
+		UIPanelManager manager = transform.parent != null ? transform.parent.GetComponent<UIPanelManager>() : null;
+		if (manager != null && manager.CurrentPanel != this)
+		{
+			manager.BringIn(this);
+			return;
+		}
 		gameObject.SetActive(true);
 		EndTransition("Bring In");
 	}
