@@ -147,7 +147,7 @@ public sealed class LevelManager : Singleton<LevelManager>
         PlayerPrefs.SetFloat("InfiniteRunner_DistanceTraveled", 0.0f);
         PlayerPrefs.SetFloat("InfiniteRunner_Time", 0.0f);
 
-        PlayerPrefs.SetInt("LastStageCompleted", 0);
+        LastStageCompleted = 0;
 
         _currentLevelInfo = GetLevelInfo(0, 0);
         _highScoreLevelInfo = GetLevelInfo(0, 0);

@@ -330,6 +330,7 @@ public sealed class SCR_Game : MonoBehaviour
 				hamstrong.Restart();
 				cameraScript.Restart(true);
 				queuedMysteryBoxes	   = 0;
+				levelManager.Restart();
 			}
 			else
 			{

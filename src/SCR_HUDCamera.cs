@@ -747,6 +747,7 @@ public class SCR_HUDCamera : MonoBehaviour
 	private void Quit() {
 		try
 		{
+			Time.timeScale = 1;
 			SCR_Loading.SceneName = "SCN_MainMenu";
 			Application.LoadLevelAsync("SCN_Loading");
 		}

@@ -699,6 +699,10 @@ public class HamstrongBoost
 
 	public void Restart()
 	{
+		if (currentBoost != null)
+		{
+			currentBoost.Deactivate();
+		}
 		currentBoost = null;
 	}
 
@@ -709,6 +713,7 @@ public class HamstrongBoost
 			hamstrong.AudioManager.PlayClip("Powerup");
 			hamstrong.Game.HudCamera.DisableBoosts();
 
+			Restart();
 			currentBoost = boosts[boostType];
 			currentBoostDuration = boostManager.GetBoostDuration(boostType);
 			currentBoost.Activate();

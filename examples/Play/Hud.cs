@@ -19,7 +19,7 @@ public static class Hud
 		camera.orthographic = true;
 		camera.orthographicSize = 10;
 		hud = cameraObject.AddComponent<SCR_HUDCamera>();
-		hud.winText = new[] { "HAMSTRONG!", "PERFECT RUN!", "UNSTOPPABLE!" };
+		hud.winText = new[] { "WHAT A RUN!", "PERFECT RUN!", "UNSTOPPABLE!" };
 		hud.okText = new[] { "NOT BAD!", "GOOD JOB!" };
 		hud.loseText = new[] { "OUCH!", "TRY AGAIN!" };
 		hud.BestText = new[] { "NEW BEST!", "A NEW RECORD!" };

@@ -55,6 +55,13 @@ namespace UnityEngine
 		{
 			offsets[propertyName] = offset;
 		}
+
+		public Vector2 GetTextureOffset(string propertyName)
+		{
+			Vector2 offset;
+			offsets.TryGetValue(propertyName, out offset);
+			return offset;
+		}
 	}
 
 	public class Texture : Object
