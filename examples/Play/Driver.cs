@@ -141,7 +141,8 @@ public static class Driver
 		return "no active control named " + name;
 	}
 
-	// The scene, the visible panels with their texts, the menu's screen in view and the labels drawn.
+	// The scene, the visible panels with their texts, the menu's screen in view, the items of the
+	// scroll lists shown (the snapped one marked) and the labels drawn.
 	static string Show()
 	{
 		StringBuilder text = new StringBuilder("scene " + Application.loadedLevelName);
@@ -167,6 +168,16 @@ public static class Driver
 				{
 					text.Append("\nscreen " + camera.LastTransition);
 				}
+			}
+			UIScrollList list = go.GetComponent<UIScrollList>();
+			if (list != null)
+			{
+				List<string> items = new List<string>();
+				for (IUIListObject item = list.GetItem(0); item != null; item = list.GetItem(item.Index + 1))
+				{
+					items.Add(item == list.SnappedItem ? "[" + item.name + "]" : item.name);
+				}
+				text.Append("\nlist " + go.name + ": " + string.Join(", ", items.ToArray()));
 			}
 			SpriteText spriteText = go.GetComponent<SpriteText>();
 			if (spriteText != null)

@@ -27,6 +27,7 @@ public class EndlessTests : Session
 	[Fact]
 	public void AHeadStartDashesOverHiddenCoinsThenTheRunGoesOnToItsSavedBest()
 	{
+		PlayerPrefs.SetInt("InfiniteRunner_CoinsCollected", 1000);
 		Run("click Button_Endless");
 		RunUntil(() => Application.loadedLevelName == "SCN_Level_InfiniteRunner", 10);
 		Host.Step();
@@ -52,6 +53,7 @@ public class EndlessTests : Session
 		Assert.True(best > 150);
 		Assert.Equal(Mathf.FloorToInt(best).ToString("N0") + "M", Text("InfiniteRunnerComplete_SpriteText_Distance"));
 		Assert.Equal((1, 1), (PlayerPrefs.GetInt("Consumable_HeadStart_Level1"), PlayerPrefs.GetInt("Consumable_QuickRevive")));
+		Assert.Equal(1000, PlayerPrefs.GetInt("InfiniteRunner_CoinsCollected"));
 		LevelManager.Instance.AddCoins(3);
 		Run("click InfiniteRunnerComplete_Button_Restart", "wait 0.1");
 		Assert.Equal("0.00", Text("IRHUD_SpriteText_CoinCount"));

@@ -115,6 +115,10 @@ public class HazardTests : Session
 	{
 		Singleton<StoreManager>.Instance.ChangeTotalCoins(1999);
 		StartLevel();
+		RunTo(440);
+		Player.Die(DeathType.FellDown);
+		Wait(1.1f);
+		Run("click QuickRevive_Button_Cancel", "click Lose_Button_Restart");
 		RunTo(200);
 		Player.Die(DeathType.FellDown);
 		Wait(1.1f);
