@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,14 +7,6 @@ public class EndlessTests : Session
 	static bool Showing(string name)
 	{
 		return Host.SceneObjects.Any(go => go.name == name && go.activeInHierarchy);
-	}
-
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++)
-		{
-			Host.Step();
-		}
 	}
 
 	// The platform pieces in play (scenery left out).

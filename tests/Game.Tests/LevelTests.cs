@@ -41,10 +41,7 @@ public class LevelTests : Session
 		{
 			Run("tap");
 		}
-		for (int i = 0; i < 1200 && !Shown("Panel_LevelCompleteMenu"); i++)
-		{
-			Host.Step();
-		}
+		RunUntil(() => Shown("Panel_LevelCompleteMenu"), 20f);
 	}
 
 	// Restarts from the pause menu until the random boost at 280 has done what is asked.

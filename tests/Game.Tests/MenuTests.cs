@@ -129,10 +129,7 @@ public class MenuTests : Session
 		Assert.InRange(Find("Mask_Cloud02").transform.localPosition.x, 1f, 2.5f);
 		Wait(1f);
 		Assert.InRange(Find<SpriteRenderer>("Mask_Camera").color.a, 0.2f, 0.8f);
-		for (int i = 0; i < 60 && Application.loadedLevelName == "SCN_MainMenu"; i++)
-		{
-			Host.Step();
-		}
+		RunUntil(() => Application.loadedLevelName != "SCN_MainMenu", 1f);
 		Assert.Equal("SCN_Loading", Application.loadedLevelName);
 		Host.Step();
 		Assert.Equal("SCN_Stage01_Level05", Application.loadedLevelName);

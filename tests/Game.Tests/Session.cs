@@ -78,22 +78,25 @@ public abstract class Session : IDisposable
 		get { return Find<SCR_Game>("Scripts"); }
 	}
 
-	// Frames until the player has run to x (at most the given seconds).
-	protected static void RunTo(float x, float seconds = 60f)
+	// Frames until done (at most the given seconds).
+	protected static void RunUntil(Func<bool> done, float seconds)
 	{
-		for (int i = 0; i < seconds * 60f && Player.transform.position.x < x; i++)
+		for (int i = 0; i < seconds * 60f && !done(); i++)
 		{
 			Host.Step();
 		}
+	}
+
+	// Frames until the player has run to x (at most the given seconds).
+	protected static void RunTo(float x, float seconds = 60f)
+	{
+		RunUntil(() => Player.transform.position.x >= x, seconds);
 	}
 
 	// Level 1 of stage 1, from its load to the player running under control.
 	protected static void StartLevel(string scene = "SCN_Stage01_Level01")
 	{
 		Load(scene);
-		for (int i = 0; i < 600 && Game.GameState != GameState.Playing; i++)
-		{
-			Host.Step();
-		}
+		RunUntil(() => Game.GameState == GameState.Playing, 10f);
 	}
 }

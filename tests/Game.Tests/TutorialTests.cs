@@ -46,10 +46,7 @@ public class TutorialTests : Session
 	public void PlayedAsItsPromptsAskTheTutorialEndsSavedWithItsCoinsAndPetals()
 	{
 		Run("click Button_Play");
-		for (int i = 0; i < 600 && Application.loadedLevelName != "SCN_Tutorial"; i++)
-		{
-			Host.Step();
-		}
+		RunUntil(() => Application.loadedLevelName == "SCN_Tutorial", 10f);
 		Host.Step();
 		List<string> seen = new List<string>();
 		for (int i = 0; i < 12000 && !Shown("Panel_TutorialCompleteMenu"); i++)
