@@ -168,8 +168,8 @@ public sealed class LevelManager : Singleton<LevelManager>
     public int[] GetPetalCounts(int stage) {
         var results = new int[10];
 
-        for (var i = 1; i < results.Length - 1; i++) {
-            results[i] = PlayerPrefs.GetInt("Stage" + stage + "Level" + i + "_PetalsCollected");
+        for (var i = 0; i < results.Length; i++) {
+            results[i] = PlayerPrefs.GetInt("Stage" + stage + "Level" + (i + 1) + "_PetalsCollected");
         }
 
         return results;

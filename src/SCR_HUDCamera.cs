@@ -735,6 +735,7 @@ public class SCR_HUDCamera : MonoBehaviour
 	private void LoadInfiniteRunner()
 	{
 		SCR_Loading.SceneName = "SCN_Level_InfiniteRunner";
+		levelManager.LoadInfiniteRunner();
 		Application.LoadLevelAsync("SCN_Loading");
 	}
 

@@ -49,6 +49,17 @@ public class ProgressTests : Session
 	}
 
 	[Fact]
+	public void AStagesPetalCountsComeInLevelOrderForAllTenLevels()
+	{
+		int[] petals = { 1, 2, 3, 0, 0, 0, 0, 0, 2, 3 };
+		for (int i = 0; i < petals.Length; i++)
+		{
+			PlayerPrefs.SetInt("Stage1Level" + (i + 1) + "_PetalsCollected", petals[i]);
+		}
+		Assert.Equal(petals, Levels.GetPetalCounts(1));
+	}
+
+	[Fact]
 	public void BetterValuesAreKeptWorseNotAndTheBestTimeIsTheLowest()
 	{
 		Finish(1, 1, 30, 2, 100, 50);

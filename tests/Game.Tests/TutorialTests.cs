@@ -42,8 +42,8 @@ public class TutorialTests : Session
 		return null;
 	}
 
-	[Fact]
-	public void PlayedAsItsPromptsAskTheTutorialEndsSavedWithItsCoinsAndPetals()
+	// From the menu's Play on a save whose tutorial is not finished, to its complete panel; gives the prompts seen.
+	static List<string> PlayTheTutorial()
 	{
 		Run("click Button_Play");
 		RunUntil(() => Application.loadedLevelName == "SCN_Tutorial", 10f);
@@ -66,6 +66,13 @@ public class TutorialTests : Session
 				Run(response);
 			}
 		}
+		return seen;
+	}
+
+	[Fact]
+	public void PlayedAsItsPromptsAskTheTutorialEndsSavedWithItsCoinsAndPetals()
+	{
+		List<string> seen = PlayTheTutorial();
 		Assert.True(Shown("Panel_TutorialCompleteMenu"));
 		Assert.Equal(prompts, seen.Where((text, i) => i % 2 == 0));
 		Assert.Equal(22, seen.Count);
@@ -74,6 +81,21 @@ public class TutorialTests : Session
 		Assert.True(run.CoinsCollected > 10);
 		Assert.Equal((int)run.CoinsCollected, PlayerPrefs.GetInt("Total_Coins"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Total_Roses"));
+	}
+
+	[Fact]
+	public void EndlessFromTheCompletePanelIsJudgedAgainstTheEndlessBestAndKeepsIt()
+	{
+		PlayerPrefs.SetFloat("InfiniteRunner_DistanceTraveled", 500);
+		PlayTheTutorial();
+		Run("click TutorialComplete_Button_InfiniteRunner");
+		RunUntil(() => Application.loadedLevelName == "SCN_Level_InfiniteRunner", 10f);
+		Host.Step();
+		RunUntil(() => Shown("Panel_QuickRevive"), 60f);
+		Run("click QuickRevive_Button_Cancel");
+		Assert.True(LevelManager.Instance.CurrentLevelInfo.DistanceTravelled < 500);
+		Assert.Contains(Text("InfiniteRunnerComplete_FlavorText"), new[] { "OUCH!", "TRY AGAIN!" });
+		Assert.Equal(500, PlayerPrefs.GetFloat("InfiniteRunner_DistanceTraveled"));
 	}
 
 	[Fact]
