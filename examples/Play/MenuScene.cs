@@ -78,17 +78,10 @@ public static class MenuScene
 		main.gameObject.AddComponent<SCR_StretchUtility>();
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject deco = Build.Object("Deco_Smashable" + i.ToString("00"), main, i * 10 - 20, -15, 0, "UICollision");
-			deco.AddComponent<MeshRenderer>();
-			Build.Box(deco, Vector3.zero, new Vector3(4, 4, 4), false);
-			deco.AddComponent<SCR_UISmashable>();
-			for (int j = 1; j <= 3; j++)
-			{
-				GameObject fragment = Build.Object("Fragment" + j.ToString("00"), deco.transform, j - 2, 0, 0);
-				fragment.AddComponent<MeshRenderer>();
-				fragment.AddComponent<Exploder.Fragment>();
-			}
+			Smashable("Deco_Smashable" + i.ToString("00"), main, i * 10 - 20, -15, "UICollision");
 		}
+		// Untagged, it falls onto the middle decoration when the menu opens and bursts it.
+		Smashable("Deco_Faller", main, 0, -8, null).AddComponent<Rigidbody>();
 
 		// Level select: one panel per stage in the manager, each with its list, bar and slider.
 		Transform levelSelect = Build.Add<UIPanel>("Panel_LevelSelect", null).transform;
@@ -146,6 +139,22 @@ public static class MenuScene
 			"CSTM_Button_Buy", "BuyButtonPressed", "CSTM_Button_Equip", "EquipButtonPressed", "CSTM_Button_Unequip", "UnequipButtonPressed",
 			"Button_ChangeCategory_Down", "changeCategoryDown", "Button_ChangeCategory_Up", "changeCategoryUp");
 		ChangePanel("CSTM_Button_Back", panelCustomization, customizationManager, UIBtnChangePanel.CHANGE_TYPE.Dismiss, menu, "TransitionToMainMenu");
+	}
+
+	// A smashable with a solid box and three fragments, named after it.
+	static GameObject Smashable(string name, Transform parent, float x, float y, string tag)
+	{
+		GameObject smashable = Build.Object(name, parent, x, y, 0, tag);
+		smashable.AddComponent<MeshRenderer>();
+		Build.Box(smashable, Vector3.zero, new Vector3(4, 4, 4), false);
+		smashable.AddComponent<SCR_UISmashable>();
+		for (int j = 1; j <= 3; j++)
+		{
+			GameObject fragment = Build.Object(name + "_Fragment" + j.ToString("00"), smashable.transform, j - 2, 0, 0);
+			fragment.AddComponent<MeshRenderer>();
+			fragment.AddComponent<Exploder.Fragment>();
+		}
+		return smashable;
 	}
 
 	// UIButtons from name and handler pairs.

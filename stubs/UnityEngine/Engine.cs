@@ -98,13 +98,14 @@ namespace UnityEngine
 			internal int frame;
 		}
 
-		private enum Message { Awake, Start, Update, LateUpdate, OnGUI, OnDestroy, OnTriggerEnter }
+		private enum Message { Awake, Start, Update, LateUpdate, OnGUI, OnDestroy, OnTriggerEnter, OnCollisionEnter }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> assetObjects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Collider> colliders = new List<Collider>();
 		internal static List<Behaviour> players = new List<Behaviour>();
+		internal static List<Rigidbody> bodies = new List<Rigidbody>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Routine> routines = new List<Routine>();
 		internal static List<Object> doomed = new List<Object>();
@@ -143,6 +144,10 @@ namespace UnityEngine
 				else if (c is Animation || c is AudioSource)
 				{
 					players.Add((Behaviour)c);
+				}
+				else if (c is Rigidbody)
+				{
+					bodies.Add((Rigidbody)c);
 				}
 			}
 			return c;
@@ -195,10 +200,10 @@ namespace UnityEngine
 			Type type = b.GetType();
 			if (!messageCache.TryGetValue(type, out methods))
 			{
-				methods = new MethodInfo[7];
+				methods = new MethodInfo[8];
 				for (int i = 0; i < methods.Length; i++)
 				{
-					methods[i] = FindMethod(type, ((Message)i).ToString(), i == (int)Message.OnTriggerEnter ? 1 : 0);
+					methods[i] = FindMethod(type, ((Message)i).ToString(), i >= (int)Message.OnTriggerEnter ? 1 : 0);
 				}
 				messageCache[type] = methods;
 			}
@@ -228,11 +233,21 @@ namespace UnityEngine
 
 		internal static void SendTriggerEnter(GameObject go, Collider other)
 		{
+			SendToAll(go, Message.OnTriggerEnter, other);
+		}
+
+		internal static void SendCollisionEnter(GameObject go, GameObject other)
+		{
+			SendToAll(go, Message.OnCollisionEnter, new Collision { gameObject = other });
+		}
+
+		private static void SendToAll(GameObject go, Message message, object argument)
+		{
 			foreach (Component c in go.components.ToArray())
 			{
 				if (c is MonoBehaviour && !c.destroyed)
 				{
-					Send((MonoBehaviour)c, Message.OnTriggerEnter, other);
+					Send((MonoBehaviour)c, message, argument);
 				}
 			}
 		}
@@ -261,6 +276,13 @@ namespace UnityEngine
 				{
 					b.started = true;
 					Send(b, Message.Start, null);
+				}
+			}
+			foreach (Rigidbody body in bodies.ToArray())
+			{
+				if (!body.destroyed && body.gameObject.activeInHierarchy)
+				{
+					body.Advance(Time.deltaTime);
 				}
 			}
 			Broadcast(Message.Update);
@@ -440,6 +462,7 @@ namespace UnityEngine
 			behaviours.RemoveAll(b => b.destroyed);
 			colliders.RemoveAll(c => c.destroyed);
 			players.RemoveAll(p => p.destroyed);
+			bodies.RemoveAll(b => b.destroyed);
 			invokes.RemoveAll(i => i.owner.destroyed);
 			routines.RemoveAll(r => r.owner.destroyed);
 		}
@@ -493,6 +516,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			colliders.Clear();
 			players.Clear();
+			bodies.Clear();
 			invokes.Clear();
 			routines.Clear();
 			doomed.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain axis-aligned box physics (colliders, the character controller, triggers, raycasts).
+// Stand-in for the Unity engine: plain axis-aligned box physics (colliders, the character controller, falling bodies, triggers, raycasts).
 using System;
 using System.Collections.Generic;
 
@@ -6,6 +6,8 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
+		internal const float Skin = 0.01f;
+
 		public bool enabled = true;
 		public bool isTrigger;
 
@@ -28,6 +30,72 @@ namespace UnityEngine
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 			min = middle - half;
 			max = middle + half;
+		}
+
+		// How far this box can move by motion, x, then y, then z, each stopping at the first solid
+		// box of another object in the way; gives the sides it met and adds the boxes met to met.
+		internal Vector3 Sweep(Vector3 motion, out CollisionFlags flags, List<Collider> met)
+		{
+			Vector3 min;
+			Vector3 max;
+			GetBox(out min, out max);
+			Vector3 moved = Vector3.zero;
+			flags = CollisionFlags.None;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float d = motion[axis];
+				if (d == 0f)
+				{
+					continue;
+				}
+				Collider blocker = null;
+				foreach (Collider c in Engine.colliders)
+				{
+					if (c.isTrigger || c.go == go || !c.Live)
+					{
+						continue;
+					}
+					Vector3 cMin;
+					Vector3 cMax;
+					c.GetBox(out cMin, out cMax);
+					if (!Overlaps(min, max, cMin, cMax, axis, -Skin))
+					{
+						continue;
+					}
+					if (d > 0f && cMin[axis] >= max[axis] - Skin && cMin[axis] < max[axis] + d)
+					{
+						d = Math.Max(0f, cMin[axis] - max[axis]);
+						blocker = c;
+					}
+					else if (d < 0f && cMax[axis] <= min[axis] + Skin && cMax[axis] > min[axis] + d)
+					{
+						d = Math.Min(0f, cMax[axis] - min[axis]);
+						blocker = c;
+					}
+				}
+				if (blocker != null)
+				{
+					flags |= axis != 1 ? CollisionFlags.Sides : (motion.y < 0f ? CollisionFlags.Below : CollisionFlags.Above);
+					met.Add(blocker);
+				}
+				min[axis] += d;
+				max[axis] += d;
+				moved[axis] = d;
+			}
+			return moved;
+		}
+
+		// Whether two boxes overlap on every axis but skip; margin -Skin lets faces that only touch pass.
+		internal static bool Overlaps(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax, int skip, float margin)
+		{
+			for (int axis = 0; axis < 3; axis++)
+			{
+				if (axis != skip && (aMin[axis] > bMax[axis] + margin || aMax[axis] < bMin[axis] - margin))
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 	}
 
@@ -68,8 +136,6 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		private const float Skin = 0.01f;
-
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
@@ -86,56 +152,16 @@ namespace UnityEngine
 		// the trigger boxes the move went into.
 		public CollisionFlags Move(Vector3 motion)
 		{
+			Vector3 sweptMin;
+			Vector3 sweptMax;
+			GetBox(out sweptMin, out sweptMax);
+			CollisionFlags flags;
+			transform.position += Sweep(motion, out flags, new List<Collider>());
+			isGrounded = (flags & CollisionFlags.Below) != 0;
+
 			Vector3 min;
 			Vector3 max;
 			GetBox(out min, out max);
-			Vector3 sweptMin = min;
-			Vector3 sweptMax = max;
-			Vector3 moved = Vector3.zero;
-			CollisionFlags flags = CollisionFlags.None;
-			for (int axis = 0; axis < 3; axis++)
-			{
-				float d = motion[axis];
-				if (d == 0f)
-				{
-					continue;
-				}
-				bool blocked = false;
-				foreach (Collider c in Engine.colliders)
-				{
-					if (c.isTrigger || c.go == go || !c.Live)
-					{
-						continue;
-					}
-					Vector3 cMin;
-					Vector3 cMax;
-					c.GetBox(out cMin, out cMax);
-					if (!Overlaps(min, max, cMin, cMax, axis, -Skin))
-					{
-						continue;
-					}
-					if (d > 0f && cMin[axis] >= max[axis] - Skin && cMin[axis] < max[axis] + d)
-					{
-						d = Math.Max(0f, cMin[axis] - max[axis]);
-						blocked = true;
-					}
-					else if (d < 0f && cMax[axis] <= min[axis] + Skin && cMax[axis] > min[axis] + d)
-					{
-						d = Math.Min(0f, cMax[axis] - min[axis]);
-						blocked = true;
-					}
-				}
-				if (blocked)
-				{
-					flags |= axis != 1 ? CollisionFlags.Sides : (motion.y < 0f ? CollisionFlags.Below : CollisionFlags.Above);
-				}
-				min[axis] += d;
-				max[axis] += d;
-				moved[axis] = d;
-			}
-			transform.position += moved;
-			isGrounded = (flags & CollisionFlags.Below) != 0;
-
 			sweptMin = new Vector3(Math.Min(sweptMin.x, min.x), Math.Min(sweptMin.y, min.y), Math.Min(sweptMin.z, min.z));
 			sweptMax = new Vector3(Math.Max(sweptMax.x, max.x), Math.Max(sweptMax.y, max.y), Math.Max(sweptMax.z, max.z));
 			List<Collider> entered = new List<Collider>();
@@ -166,18 +192,44 @@ namespace UnityEngine
 			}
 			return flags;
 		}
+	}
 
-		// Whether two boxes overlap on every axis but skip; margin -Skin lets faces that only touch pass.
-		private static bool Overlaps(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax, int skip, float margin)
+	// Falls under gravity each frame unless kinematic and is stopped by solid boxes; on its first
+	// contact with one, OnCollisionEnter goes to the behaviours of both objects.
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
+		private Vector3 velocity;
+		private List<Collider> touching = new List<Collider>();
+
+		internal void Advance(float deltaTime)
 		{
+			if (isKinematic || collider == null || !collider.Live)
+			{
+				return;
+			}
+			velocity += new Vector3(0f, -9.81f, 0f) * deltaTime;
+			Vector3 motion = velocity * deltaTime;
+			List<Collider> met = new List<Collider>();
+			CollisionFlags flags;
+			Vector3 moved = collider.Sweep(motion, out flags, met);
+			transform.position += moved;
 			for (int axis = 0; axis < 3; axis++)
 			{
-				if (axis != skip && (aMin[axis] > bMax[axis] + margin || aMax[axis] < bMin[axis] - margin))
+				if (moved[axis] != motion[axis])
 				{
-					return false;
+					velocity[axis] = 0f;
 				}
 			}
-			return true;
+			foreach (Collider c in met)
+			{
+				if (!touching.Contains(c))
+				{
+					Engine.SendCollisionEnter(c.gameObject, go);
+					Engine.SendCollisionEnter(go, c.gameObject);
+				}
+			}
+			touching = met;
 		}
 	}
 

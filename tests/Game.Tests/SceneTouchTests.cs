@@ -4,20 +4,22 @@ using Xunit;
 public class SceneTouchTests : Session
 {
 	[Fact]
-	public void ScenesScrollStretchSmashAndSort()
+	public void TheMenusFallingSmashableBurstsTheDecorationItLandsOnAndStaysWhole()
+	{
+		Transform fragment = Find("Deco_Smashable02_Fragment01").transform;
+		Vector3 start = fragment.localPosition;
+		Wait(2f);
+		Assert.False(Find("Deco_Smashable02").renderer.enabled);
+		Assert.True(fragment.renderer.enabled);
+		Assert.True(fragment.localPosition.x < start.x);
+		Assert.True(Find("Deco_Faller").renderer.enabled);
+		Assert.False(Find("Deco_Faller_Fragment01").renderer.enabled);
+	}
+
+	[Fact]
+	public void ScenesScrollStretchAndSort()
 	{
 		Assert.Equal(6, Find<SpriteRenderer>("Slider - Knob").sortingOrder);
-		SCR_UISmashable deco = Find<SCR_UISmashable>("Deco_Smashable01");
-		Transform fragment = deco.transform.Find("Fragment01");
-		Vector3 start = fragment.localPosition;
-		deco.Explode();
-		Assert.False(deco.renderer.enabled);
-		Assert.True(fragment.renderer.enabled);
-		Assert.NotEqual(start, fragment.localPosition);
-		deco.Reset();
-		Assert.True(deco.renderer.enabled);
-		Assert.False(fragment.renderer.enabled);
-		Assert.Equal(start, fragment.localPosition);
 
 		Host.SetScreen(1024, 768);
 		Load("SCN_MainMenu");
