@@ -61,7 +61,9 @@ public static class LevelScenes
 		controller.height = 4;
 		Build.Box(player, Vector3.zero, new Vector3(2, 4, 2), true);
 		player.AddComponent<SCR_HamstrongMotor>();
-		player.AddComponent<SCR_Hamstrong>();
+		SCR_Hamstrong hamstrong = player.AddComponent<SCR_Hamstrong>();
+		hamstrong.coinMagnetRange = 30;
+		hamstrong.coinMagnetAttractSpeed = 80;
 		GameObject model = Build.Object("FBX_Hamstrong", player.transform);
 		Animation animation = model.AddComponent<Animation>();
 		foreach (string clip in clips)
@@ -106,9 +108,9 @@ public static class LevelScenes
 	}
 
 	// One layout for every level (ground tops at y = 0; x positions in the report of the layout):
-	// coins, spawned coin groups, a magnet, a petal, a random boost, the gem platform, the
-	// checkpoint, then the risky parts (gap, wall, two crates, breakable floor, knight, poker), the
-	// ramp, more coins and a petal, and the catapult with its jump trigger at the end.
+	// coins, spawned coin groups, a magnet, coins above the run, a petal, a random boost, the gem
+	// platform, the checkpoint, then the risky parts (gap, wall, two crates, breakable floor, knight,
+	// poker), the ramp, more coins and a petal, and the catapult with its jump trigger at the end.
 	static void BuildLevel()
 	{
 		Common(Mode.Level);
@@ -143,6 +145,11 @@ public static class LevelScenes
 			}
 		}
 		BoostObject(level, 120, 2, BoostType.CoinMagnet);
+		// Above the run line: missed by a runner, drawn in by the magnet.
+		for (int i = 0; i < 3; i++)
+		{
+			Coin(level, 220 + 5 * i, 8).name = "CoinAbove" + (i + 1).ToString("00");
+		}
 		Petal("FlowerPedal", level, 240, 2);
 		BoostSpawner(level, 280, 2);
 

@@ -19,7 +19,7 @@ public class DebugTests : Session
 		StartLevel();
 		RunTo(220);
 		string shown = Labels();
-		Assert.Contains("Stage1 Level 1|Coins: 11|Roses: 0|Distance: 2", shown);
+		Assert.Contains("Stage1 Level 1|Coins: 14|Roses: 1|Distance: 2", shown);
 		Assert.Contains("|Max Coins: 12|", shown);
 		Assert.Contains("|Total Coins: 12|", shown);
 		Assert.Contains("|HAT_Glasses - B:Y E:Y|HAT_Batham - B:N E:N|", shown);

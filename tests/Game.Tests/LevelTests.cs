@@ -135,13 +135,13 @@ public class LevelTests : Session
 		RunTo(85);
 		Assert.Equal(5f, Coins);
 		RunTo(265);
-		Assert.Equal(11f, Coins);
+		Assert.Equal(14f, Coins);
 		Assert.Equal("1", Text("HUD_SpriteText_RosePedalCount"));
 		Assert.False(Find<MeshRenderer>("FlowerObject").enabled);
 		PlayTo(310);
 		Run("tap", "wait 1.3");
 		Assert.True(Position.y > 15f);
-		Assert.Equal(21f, Coins);
+		Assert.Equal(24f, Coins);
 	}
 
 	[Fact]
@@ -172,8 +172,25 @@ public class LevelTests : Session
 		Assert.True(RestartUntil(() => Game.QueuedMysteryBoxes == 1));
 		Finish(false);
 		Assert.Equal("X1", Text("LevelComplete_SpriteText_MysteryBoxAmount"));
-		Assert.Equal("16", Text("LevelComplete_SpriteText_CoinCount"));
+		Assert.Equal("19", Text("LevelComplete_SpriteText_CoinCount"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Consumable_MysteryBox"));
+	}
+
+	[Fact]
+	public void TheMagnetDrawsInAndCountsACoinAboveTheRunThatStaysWithoutIt()
+	{
+		StartLevel();
+		RunTo(240);
+		SCR_Collectable coin = Find<SCR_Collectable>("CoinAbove01");
+		Assert.False(coin.IsObjectActive);
+		Assert.Equal(Host.SceneObjects.Select(go => go.GetComponent<SCR_Collectable>()).Count(c => c != null && c.type == CollectableType.Coin && !c.IsObjectActive), Coins);
+
+		StartLevel();
+		Find("Boost_CoinMagnet").SetActive(false);
+		RunTo(240);
+		coin = Find<SCR_Collectable>("CoinAbove01");
+		Assert.True(coin.IsObjectActive);
+		Assert.Equal(new Vector3(220, 8, 0), coin.transform.position);
 	}
 
 	[Theory]
@@ -188,15 +205,15 @@ public class LevelTests : Session
 		Finish(jumpToCatapult);
 		Assert.Equal(!jumpToCatapult, Shown("SPR_CatapultBackground"));
 		Assert.Contains(Text("LevelComplete_FlavorText"), new[] { "WHAT A RUN!", "PERFECT RUN!", "UNSTOPPABLE!" });
-		Assert.Equal("16", Text("LevelComplete_SpriteText_CoinCount"));
+		Assert.Equal("19", Text("LevelComplete_SpriteText_CoinCount"));
 		Assert.Equal("2", Text("LevelComplete_SpriteText_RosePetalCount"));
 		string level = "Stage" + int.Parse(scene.Substring(9, 2)) + "Level" + int.Parse(scene.Substring(17)) + "_";
-		Assert.Equal(16, PlayerPrefs.GetInt(level + "CoinsCollected"));
+		Assert.Equal(19, PlayerPrefs.GetInt(level + "CoinsCollected"));
 		Assert.Equal(2, PlayerPrefs.GetInt(level + "PetalsCollected"));
 		Assert.Equal(1, PlayerPrefs.GetInt(level + "IsCompleted"));
 		Assert.InRange(PlayerPrefs.GetFloat(level + "DistanceTraveled"), 170f, 200f);
 		Assert.Equal("0:" + ((int)PlayerPrefs.GetFloat(level + "Time")).ToString("00"), Text("LevelComplete_SpriteText_Time"));
-		Assert.Equal(16, PlayerPrefs.GetInt("Total_Coins"));
+		Assert.Equal(19, PlayerPrefs.GetInt("Total_Coins"));
 		Run("click LevelComplete_Button_NextLevel", "wait 0.1");
 		Assert.Equal(next, Application.loadedLevelName);
 	}
