@@ -18,6 +18,12 @@ public class LevelTests : Session
 		get { return float.Parse(Text("HUD_SpriteText_CoinCount"), CultureInfo.InvariantCulture); }
 	}
 
+	// The collectables taken so far.
+	static SCR_Collectable[] Taken()
+	{
+		return Host.SceneObjects.Select(go => go.GetComponent<SCR_Collectable>()).Where(c => c != null && !c.IsObjectActive).ToArray();
+	}
+
 	// Runs to x, jumping over the random boost, the gap and the poker and dashing through the rest.
 	static void PlayTo(float x)
 	{
@@ -84,7 +90,7 @@ public class LevelTests : Session
 		Assert.True(Position.x > x + 15f);
 		RunTo(250);
 		Assert.Equal(Position.x + 5f, Find("Main Camera").transform.position.x, 1);
-		SCR_Collectable[] taken = Host.SceneObjects.Select(go => go.GetComponent<SCR_Collectable>()).Where(c => c != null && !c.IsObjectActive).ToArray();
+		SCR_Collectable[] taken = Taken();
 		Assert.Equal(taken.Count(c => c.type == CollectableType.Coin), Coins);
 		Assert.True(Coins > 0);
 		Assert.Equal(taken.Count(c => c.type == CollectableType.RosePedal).ToString(), Text("HUD_SpriteText_RosePedalCount"));
@@ -183,7 +189,7 @@ public class LevelTests : Session
 		RunTo(240);
 		SCR_Collectable coin = Find<SCR_Collectable>("CoinAbove01");
 		Assert.False(coin.IsObjectActive);
-		Assert.Equal(Host.SceneObjects.Select(go => go.GetComponent<SCR_Collectable>()).Count(c => c != null && c.type == CollectableType.Coin && !c.IsObjectActive), Coins);
+		Assert.Equal(Taken().Count(c => c.type == CollectableType.Coin), Coins);
 
 		StartLevel();
 		Find("Boost_CoinMagnet").SetActive(false);
