@@ -5,7 +5,7 @@ public sealed class BoostManager : Singleton<BoostManager>
 {
     private StoreManager storeManager;
     private CustomizationsManager customizationManager;
-    private static Random random = new Random();
+    private static System.Random random = new System.Random();
     private int coinMagnetDurationLevel;
     private int coinMuliplierLevel;
     private int coinMultiplierDurationLevel;

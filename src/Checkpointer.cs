@@ -94,16 +94,15 @@ public sealed class Checkpointer
 		{
 			gameStates[ interactable ] = new SCR_InteractableObjectState() { IsActive = interactable.IsObjectActive,
 				Position = interactable.transform.position, Rotation = interactable.transform.rotation, CustomVariable = interactable.CustomVariable };
+
+			// The level-start set takes this object's first state alone; the struct value is
+			// copied, so it stays fixed as later checkpoints update gameStates.
+			beginningGameStates[ interactable ] = gameStates[ interactable ];
 		}
 		else
 		{
 			Debug.Log( "The object (" + interactable.name + ") already exists! Tell Morgan he's terrible." );
 		}
-
-		// Rebuilt after every registration, so the level-start set holds each object registered so
-		// far; the struct values are copied, so it stays fixed as later checkpoints update
-		// gameStates.
-		beginningGameStates = new Dictionary<SCR_InteractableObject, SCR_InteractableObjectState>( gameStates );
 	} // SetupCheckpoint()
 
 	/*----------------------------------------*

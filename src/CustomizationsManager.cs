@@ -115,6 +115,7 @@ public sealed class CustomizationsManager : Singleton<CustomizationsManager>
                     {
                         currentEnabledCustomizations[i].IsEquiped = false;
                         currentEnabledCustomizations.RemoveAt(i);
+                        i--;
                     }
                 }
                 customization.IsEquiped = true;

@@ -46,6 +46,9 @@ public class FPSDisplayScript : MonoBehaviour {
 	
 	IEnumerator FPS()
 	{
+		// The first average waits for a whole interval of frames.
+		yield return new WaitForSeconds(frequency);
+
 		while(true)
 		{
 			float fps = accum / frames;

@@ -350,7 +350,7 @@ public sealed class LevelManager : Singleton<LevelManager>
 
         if (_currentStage > 2) {
 
-            _currentLevel = 2;
+            _currentStage = 2;
 
             return false;
         }

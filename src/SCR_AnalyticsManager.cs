@@ -45,7 +45,7 @@ public class SCR_AnalyticsManager : Singleton<SCR_AnalyticsManager>
 			Debug.Log("Data exists!");
 			for (int i = 0; i < jsonSerializedConversionData.Length; i += 500)
 			{
-				Debug.Log(jsonSerializedConversionData.Substring(i));
+				Debug.Log(jsonSerializedConversionData.Substring(i, Mathf.Min(500, jsonSerializedConversionData.Length - i)));
 			}
 		}
 	}

@@ -85,6 +85,13 @@ public class SCR_BoostObjectSpawner : SCR_InteractableObject {
 		SpawnRandomBoost ();
 	}
 
+	// Pick again once placed, as placing turns the collider back on
+	public override void Initialize(Vector3 position, Vector3 scale, Quaternion rotation) {
+		base.Initialize(position, scale, rotation);
+
+		SpawnRandomBoost ();
+	}
+
 
 
 	private void SpawnRandomBoost() {
@@ -93,6 +100,12 @@ public class SCR_BoostObjectSpawner : SCR_InteractableObject {
 		if (rand >= 0 && rand < blankSpawnRate) {
 			// nothing can spawn here
 			currentBoostType = BoostType.Nothing;
+
+			mysteryBox.gameObject.SetActive(false);
+			coinMultiplier.gameObject.SetActive(false);
+			coinMagnet.gameObject.SetActive(false);
+
+			ioCollider.enabled = false;
 		} else if (rand >= blankSpawnRate && rand < blankSpawnRate + coinMagnetSpawnRate) {
 			// coin magnet spawns here
 			currentBoostType = BoostType.CoinMagnet;

@@ -368,6 +368,7 @@ public sealed class SCR_CameraMovement : MonoBehaviour
 		else
 		{
 			transform.position = hamstrong.transform.position + cameraOffset;
+			currentPosition = transform.position;
 			transform.rotation = Quaternion.Euler( 10, 18, 0 );
 			
 			targetPosition = hamstrong.transform.position + cameraOffset;
@@ -429,7 +430,7 @@ public sealed class SCR_CameraMovement : MonoBehaviour
 	{
 		// The first landing during entry eases the whole position (Adjust). Later landings ease
 		// only if the height differs, by exact float comparison, so a landing at the same height
-		// starts no ease.
+		// starts no ease; a frozen camera stays frozen.
 		if( moveType == MoveType.EnteringLevel )
 		{
 			moveType = MoveType.Adjust;
@@ -437,7 +438,7 @@ public sealed class SCR_CameraMovement : MonoBehaviour
 			startPosition = transform.position;
 			targetPosition = hamstrong.transform.position + cameraOffset;
 		}
-		else if( transform.position.y != hamstrong.transform.position.y + cameraOffset.y )
+		else if( moveType != MoveType.Freeze && transform.position.y != hamstrong.transform.position.y + cameraOffset.y )
 		{
 			moveType = MoveType.AdjustHeight;
 			currentSmoothTime = 0;

@@ -15,9 +15,9 @@ public class SCR_DebugInfo : MonoBehaviour
 {
     /// <summary>
     /// The window sits at the bottom-left, 700 by 250, using the screen height known when the
-    /// component is created.
+    /// component wakes.
     /// </summary>
-    private Rect startRect = new Rect(0, Screen.height-250, 700, 250);
+    private Rect startRect;
 
     private AchievementsManager achievementsManager;
     private CustomizationsManager customizationsManager;
@@ -30,6 +30,7 @@ public class SCR_DebugInfo : MonoBehaviour
 
     void Awake()
     {
+        startRect = new Rect(0, Screen.height-250, 700, 250);
         this.achievementsManager = Singleton<AchievementsManager>.Instance; 
         this.customizationsManager = Singleton<CustomizationsManager>.Instance; 
         this.levelsManager = Singleton<LevelManager>.Instance; 

@@ -427,10 +427,14 @@ public class SCR_HUDCamera : MonoBehaviour
 
 		if(boostManager.QuickRevives <= 0) {
 			useQuickReviveButton.controlIsEnabled = false; 
+		} else {
+			useQuickReviveButton.controlIsEnabled = true;
 		}
 
 		if(storeManager.TotalCoins < storeManager.priceQuickRevive) {
 			buyQuickReviveButton.controlIsEnabled = false; 
+		} else {
+			buyQuickReviveButton.controlIsEnabled = true;
 		}
 
 		game.GameState = GameState.Paused; 

@@ -544,17 +544,19 @@ public class SCR_MainMenuCamera : MonoBehaviour
 
 	void GoToLevel()
 	{
-		// If no item is snapped, the list is scrolled to its first item over 0.5 seconds before
-		// SnappedItem is read.
-		if(levelSelectScrollLists[activeStageList].SnappedItem == null)
+		// If no item is snapped, the first item is the level, and the list is scrolled to it over
+		// 0.5 seconds.
+		IUIListObject snappedItem = levelSelectScrollLists[activeStageList].SnappedItem;
+		if(snappedItem == null)
 		{
-			levelSelectScrollLists[activeStageList].ScrollToItem(levelSelectScrollLists[activeStageList].GetItem(0), 0.5f);
+			snappedItem = levelSelectScrollLists[activeStageList].GetItem(0);
+			levelSelectScrollLists[activeStageList].ScrollToItem(snappedItem, 0.5f);
 		}
 
 		int currentStage = activeStageList + 1;
 		// Example: stage index 0 with snapped item index 2 gives "SCN_Stage01_Level03" and
 		// LoadNewLevel(1, 3), so both numbers are one-based here.
-		int currentLevel = levelSelectScrollLists[activeStageList].SnappedItem.Index + 1;
+		int currentLevel = snappedItem.Index + 1;
 		
 		string nextSceneName = "SCN_Stage" + currentStage.ToString("00") + "_Level" + currentLevel.ToString("00");
 		SCR_Loading.SceneName = nextSceneName;

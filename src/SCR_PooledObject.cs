@@ -151,6 +151,10 @@ public sealed class SCR_PooledObject : MonoBehaviour
             {
                 collectableObjects[i].Deinitialize();
             }
+            else
+            {
+                collectableObjects[i].Restart();
+            }
         }
     }
 

@@ -295,6 +295,7 @@ namespace UnityEngine
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 
 		public static float Clamp(float value, float min, float max)
 		{

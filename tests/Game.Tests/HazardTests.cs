@@ -135,6 +135,12 @@ public class HazardTests : Session
 		Wait(5);
 		Assert.True(Shown("Panel_LoseMenu"));
 		Assert.False(Shown("Panel_QuickRevive"));
+		Run("click Lose_Button_Restart");
+		Singleton<StoreManager>.Instance.ChangeTotalCoins(1);
+		RunTo(440);
+		Player.Die(DeathType.FellDown);
+		Wait(1.1f);
+		Assert.True(Find<UIButton>("QuickRevive_Button_Buy&UseRevive").controlIsEnabled);
 	}
 
 	[Fact]

@@ -180,6 +180,12 @@ public class LevelTests : Session
 		Assert.Equal("X1", Text("LevelComplete_SpriteText_MysteryBoxAmount"));
 		Assert.Equal("19", Text("LevelComplete_SpriteText_CoinCount"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Consumable_MysteryBox"));
+
+		SCR_BoostObjectSpawner spawner = Find<SCR_BoostObjectSpawner>("BoostSpawner");
+		spawner.coinMagnetSpawnRate = spawner.coinMultiplierSpawnRate = spawner.mysteryBoxSpawnRate = 0;
+		Run("click LevelComplete_Button_Restart");
+		Assert.False(Shown("MysteryBox") || Shown("CoinMultiplier") || Shown("CoinMagnet"));
+		Assert.False(spawner.collider.enabled);
 	}
 
 	[Fact]

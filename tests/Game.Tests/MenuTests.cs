@@ -160,5 +160,14 @@ public class MenuTests : Session
 		StartLevel();
 		Assert.True(Shown("HAT_Bike"));
 		Assert.False(Shown("HAT_Glasses"));
+
+		// Saved with two other hats worn: equipping the bike takes both off.
+		PlayerPrefs.SetInt("HAT_Bike_Equiped", 0);
+		PlayerPrefs.SetInt("HAT_Glasses_Equiped", 1);
+		PlayerPrefs.SetInt("HAT_Batham_Bought", 1);
+		PlayerPrefs.SetInt("HAT_Batham_Equiped", 1);
+		Restart();
+		Run("click Button_Customization", "click Button_ChangeCategory_Down", "click CSTM_Bike", "click CSTM_Button_Equip");
+		Assert.Equal(new[] { 1, 0, 0 }, new[] { PlayerPrefs.GetInt("HAT_Bike_Equiped"), PlayerPrefs.GetInt("HAT_Glasses_Equiped"), PlayerPrefs.GetInt("HAT_Batham_Equiped") });
 	}
 }

@@ -80,6 +80,9 @@ public class ProgressTests : Session
 		Finish(2, 10, 0, 0, 0, 0);
 		Assert.False(Levels.NextLevel());
 		Assert.False(Levels.NextStage());
+		Levels.LoadNewLevel(2, 4);
+		Assert.False(Levels.NextStage());
+		Assert.Equal((2, 4), (Levels.CurrentStage, Levels.CurrentLevel));
 		Finish(1, 10, 0, 0, 0, 0);
 		Assert.Equal(2, PlayerPrefs.GetInt("LastStageCompleted"));
 	}
