@@ -325,16 +325,14 @@ public sealed class LevelManager : Singleton<LevelManager>
 
     public bool NextLevel() {
 
-        var currentLevel = _currentLevel;
-        _currentLevel = ++currentLevel;
+        _currentLevel++;
 
         if (_currentLevel > 10) {
 
             if (_currentStage < 2) {       // Not the last stage
 
                 _currentLevel = 1;
-                var stage = _currentStage;
-                _currentStage = ++stage;
+                _currentStage++;
             }
             else {
                 return false;
@@ -345,8 +343,7 @@ public sealed class LevelManager : Singleton<LevelManager>
     }
 
     public bool NextStage() {
-        var currentStage = _currentStage;
-        _currentStage = ++currentStage;
+        _currentStage++;
 
         if (_currentStage > 2) {
 

@@ -24,15 +24,15 @@ public class SCR_AnalyticsManager : Singleton<SCR_AnalyticsManager>
 		switch (deathType)
 		{
 			case DeathType.FellDown: 
-				gaDesign.NewEvent(deathByFalling, (float) retries, position);
+				gaDesign.NewEvent(deathByFalling, retries, position);
 				break;
 				
 			case DeathType.KilledByEnemy:
-				gaDesign.NewEvent(deathByEnemy, (float) retries, position);
+				gaDesign.NewEvent(deathByEnemy, retries, position);
 				break;
 				
 			case DeathType.SmackedIntoObject:
-				gaDesign.NewEvent(deathBySmacking, (float) retries, position);
+				gaDesign.NewEvent(deathBySmacking, retries, position);
 				break;
 		}
 	}

@@ -53,7 +53,7 @@ public class SCR_CoinSpawner : MonoBehaviour {
 				{
 					if(child.parent.tag == "Spawn Group Parent")
 					{
-						Object coin = Instantiate(Resources.Load<GameObject>("Collectable Objects/Coin"), child.position, Resources.Load<GameObject>("Collectable Objects/Coin").gameObject.transform.localRotation);
+						Instantiate(Resources.Load<GameObject>("Collectable Objects/Coin"), child.position, Resources.Load<GameObject>("Collectable Objects/Coin").gameObject.transform.localRotation);
 					}
 				}
 			}
