@@ -290,7 +290,7 @@ public sealed class SCR_Hamstrong: MonoBehaviour
 		superDashDistance = distance;
 		
 		motor.dashing.IsSuperDashing = true;
-		if (distance == 250)
+		if (distance == boostManager.HeadStartLvl2Distance)
 		{
 			motor.dashing.superDashStrength = distance / 0.4f;
 		}
