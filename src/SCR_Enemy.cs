@@ -242,8 +242,8 @@ public sealed class SCR_Enemy : SCR_Smashable
     private void UpdatePoke()
     {
         // Calculate transforms
-        float forX = (currentPokingTime / pokingTime);
-        float yPos = pokeHeight * forX * forX + pokerOriginalPosition.y;
+        float pokeProgress = (currentPokingTime / pokingTime);
+        float yPos = pokeHeight * pokeProgress * pokeProgress + pokerOriginalPosition.y;
 
         // Assign Transform
         poker.position = new Vector3(poker.position.x, yPos, poker.position.z);

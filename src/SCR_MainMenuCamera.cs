@@ -529,12 +529,12 @@ public class SCR_MainMenuCamera : MonoBehaviour
 
 	void TransitionToMainMenu()
 	{
-		// When "Bring In Forward" ends, MyDelegate scrolls every stage list back to its start.
-		cameraPanel.AddTempTransitionDelegate(MyDelegate);
+		// When "Bring In Forward" ends, ScrollListsToStart scrolls every stage list back to its start.
+		cameraPanel.AddTempTransitionDelegate(ScrollListsToStart);
 		cameraPanel.StartTransition("Bring In Forward");
 	}
 	
-	void MyDelegate(UIPanelBase panel, EZTransition trans)
+	void ScrollListsToStart(UIPanelBase panel, EZTransition trans)
 	{
 		foreach (UIScrollList scrollList in levelSelectScrollLists)
 		{
@@ -577,18 +577,18 @@ public class SCR_MainMenuCamera : MonoBehaviour
 	{
 		// Builds a transition in code that slides Store_Item1 along x from about -15.9 to 157.5
 		// over 2 seconds with SinusOut easing, keeping y at about -8.3.
-		EZTransition test = new EZTransition("no1");
+		EZTransition itemTransition = new EZTransition("no1");
 
-		test.MainSubject = GameObject.Find("Store_Item1");
+		itemTransition.MainSubject = GameObject.Find("Store_Item1");
 
-		AnimParams itemLogoPosition = test.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		AnimParams itemLogoPosition = itemTransition.AddElement(EZAnimation.ANIM_TYPE.Translate);
 		itemLogoPosition.mode = EZAnimation.ANIM_MODE.FromTo;
 		itemLogoPosition.duration = 2f;	
 		itemLogoPosition.easing = EZAnimation.EASING_TYPE.SinusOut;	
 		itemLogoPosition.vec = new Vector3(-15.94933f, -8.329975f, 0);
 		itemLogoPosition.vec2 = new Vector3(157.5476f, -8.329975f, 0);
 
-		test.Start();
+		itemTransition.Start();
 	}
 
 	// Update is called once per frame

@@ -505,16 +505,16 @@ public sealed class SCR_TutorialGenerator : SCR_LevelGenerator
 		}
 		else if (isPawDashTutorial)
 		{
-			float mel = 0;
+			float pawDashPhase = 0;
 			pawJumpTutorialDelta += Time.deltaTime * 5.0f;
-			// The phase taken modulo π is clamped to [0, π/2]. sin(mel) * 6 therefore slides the
-			// paw's x from 0 to 6 over about 0.31 s, holds it there for about 0.31 s, then snaps
-			// back. For example, phase 0.5 gives x ≈ 2.88, and phase 2.0 clamps to π/2 and gives x
-			// = 6.
-			mel = Mathf.Clamp(pawJumpTutorialDelta % Mathf.PI, 0, Mathf.PI*0.5f);
+			// The phase taken modulo π is clamped to [0, π/2]. sin(pawDashPhase) * 6 therefore
+			// slides the paw's x from 0 to 6 over about 0.31 s, holds it there for about 0.31 s,
+			// then snaps back. For example, phase 0.5 gives x ≈ 2.88, and phase 2.0 clamps to π/2
+			// and gives x = 6.
+			pawDashPhase = Mathf.Clamp(pawJumpTutorialDelta % Mathf.PI, 0, Mathf.PI*0.5f);
 			
 			tutorialPaw.transform.localScale = Vector3.one;
-			tutorialPaw.transform.position = new Vector3(Mathf.Sin(mel) * 6.0f, tutorialPaw.transform.position.y, tutorialPaw.transform.position.z);
+			tutorialPaw.transform.position = new Vector3(Mathf.Sin(pawDashPhase) * 6.0f, tutorialPaw.transform.position.y, tutorialPaw.transform.position.z);
 		}
 		
 		// The head step waits until time reaches its delay, then is marked active and its action
